@@ -80,7 +80,7 @@ namespace Galvilix.BMU.Tools
             oBranding.SetButton(mLaterButton);
             oBranding.SetButton(mCancelButton);
 
-            mProductName = oBranding.GetName(Branding.NameType.Product);
+            mProductName = oBranding.GetName(Branding.NameType.PRODUCT_NAME);
             mUpdateDescLabel.Text = string.Format(mUpdateDescLabel.Text, mProductName);
         }
 
