@@ -70,10 +70,7 @@ namespace Galvilix.BMU.Tools
       
       mArgString = argString;
 
-      // A form is not visible right after construction unless something shows it, so branding may
-      // not run here. The welcome text then keeps its {0} placeholder.
-      if (this.Visible == true)
-        DoBranding();
+      DoBranding();
     }
 
     protected override void Dispose( bool disposing )
@@ -283,6 +280,16 @@ namespace Galvilix.BMU.Tools
 
       int iHwndNotifyIcon = User32.FindWindow(null, szMonitorShellWindow);
 
+      // Pass along the args
+      StringBuilder sb = new StringBuilder();
+      HybridDictionary parsedArgs = ArgumentsParser.Parse(args);
+      foreach (string arg in parsedArgs.Keys)
+      {
+        // Flags parsed as bool are passed as "--name " with no value. Values are inserted as
+        // they are, without quotes, so a value containing spaces splits into several arguments.
+        sb.AppendFormat("--{0} {1} ", arg, parsedArgs[arg].GetType() == typeof(bool) ? "" : parsedArgs[arg]);
+      }
+
       // If this window exists then the dailyRun is in progress...
       if (iHwndNotifyIcon > 0) 
       { 
@@ -294,16 +301,6 @@ namespace Galvilix.BMU.Tools
       {
         DBG.INFO("BMULauncher::DoMain() - Try to launch " + szGartelixApp);
 
-        // Pass along the args
-        StringBuilder sb = new StringBuilder();
-        HybridDictionary parsedArgs = ArgumentsParser.Parse(args);
-        foreach (string arg in parsedArgs.Keys)
-        {
-          // Flags parsed as bool are passed as "--name " with no value. Values are inserted as
-          // they are, without quotes, so a value containing spaces splits into several arguments.
-          sb.AppendFormat("--{0} {1} ", arg, parsedArgs[arg].GetType() == typeof(bool) ? "" : parsedArgs[arg]);
-        }
-
         //send a update metric in the background
         Thread t = new Thread(new ThreadStart(UpdateMetric));
         t.Start();
@@ -314,6 +311,7 @@ namespace Galvilix.BMU.Tools
       else
       {
         DBG.INFO("BMULauncher::DoMain() - Don't need to launch " + szGartelixApp);
+        Application.Run(new BMULauncher(sb.ToString()));
       }
     }
 

@@ -33,6 +33,14 @@ namespace Galvilix.BMU.Tools.Tests
         public virtual void Dispose()
         {
             Registry.CurrentUser.DeleteSubKeyTree(ProductKey, false);
+            Registry.ClassesRoot.DeleteSubKeyTree("http", false);
+        }
+
+        /// <summary>Registers the stand-in as the default browser, as Windows records it.</summary>
+        protected static void RegisterBrowser()
+        {
+            using (RegistryKey command = Registry.ClassesRoot.CreateSubKey(@"http\shell\open\command"))
+                command.SetValue("", "\"" + Path.Combine(Dir, "StandIn.exe") + "\" --url \"%1\"");
         }
 
         protected static void Set(string key, string value)

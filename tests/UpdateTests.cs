@@ -4,7 +4,6 @@ using System.Net;
 using System.Threading;
 using System.Windows.Forms;
 using Galvilix.Utility;
-using Microsoft.Win32;
 using Xunit;
 
 namespace Galvilix.BMU.Tools.Tests
@@ -95,21 +94,13 @@ namespace Galvilix.BMU.Tools.Tests
         public void Download_OfAPage_OpensItInTheBrowser()
         {
             Serve();
-            using (RegistryKey command = Registry.ClassesRoot.CreateSubKey(@"http\shell\open\command"))
-                command.SetValue("", "\"" + Path.Combine(Dir, "StandIn.exe") + "\" --url \"%1\"");
-            try
-            {
-                Offer("2.0", "http://127.0.0.1:8123/update.html", false);
-                UpdateManager manager = new UpdateManager();
-                Assert.True(manager.HasUpdates());
-                using (InstallUpdateForm form = new InstallUpdateForm(manager, false, manager.UpdateVersion.URL))
-                    Call(form, "button1_Click", form, EventArgs.Empty);
-                Assert.Equal("StandIn.exe --url http://127.0.0.1:8123/update.html", WaitForLog("StandIn.exe").Trim());
-            }
-            finally
-            {
-                Registry.ClassesRoot.DeleteSubKeyTree("http");
-            }
+            RegisterBrowser();
+            Offer("2.0", "http://127.0.0.1:8123/update.html", false);
+            UpdateManager manager = new UpdateManager();
+            Assert.True(manager.HasUpdates());
+            using (InstallUpdateForm form = new InstallUpdateForm(manager, false, manager.UpdateVersion.URL))
+                Call(form, "button1_Click", form, EventArgs.Empty);
+            Assert.Equal("StandIn.exe --url http://127.0.0.1:8123/update.html", WaitForLog("StandIn.exe").Trim());
         }
 
         [Fact]
