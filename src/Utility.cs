@@ -75,7 +75,7 @@ namespace Galvilix.BMU.Tools
                     foreach (string p in plans)
                     {
                         //copy all plans to local app folder.
-                        string [] strs = p.Split(new char[]{'\\'});
+                        string [] strs = p.Split(new char[]{'\\', '/'});
                         // The last path segment is the file name; the part before its first dot
                         // names the plan's own folder under instances. Example: "Home.Backup.xml"
                         // goes to instances\Home\Home.Backup.xml.
