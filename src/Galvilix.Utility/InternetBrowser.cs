@@ -23,10 +23,11 @@ namespace Galvilix.Utility
                 int end = command.StartsWith("\"") ? command.IndexOf('"', 1) + 1 : command.IndexOf(' ');
                 if (end <= 0)
                     end = command.Length;
+                string program = command.Substring(0, end);
                 string arguments = command.Substring(end).Trim();
                 arguments = arguments.Contains("%1") ? arguments.Replace("%1", url) : (arguments + " " + url).Trim();
-                DBG.INFO("InternetBrowser::LaunchBrowser() - " + command.Substring(0, end) + " " + arguments);
-                Process.Start(command.Substring(0, end).Trim('"'), arguments);
+                DBG.INFO("InternetBrowser::LaunchBrowser() - " + program + " " + arguments);
+                Process.Start(program.Trim('"'), arguments);
             }
             catch (Exception e)
             {

@@ -13,7 +13,7 @@ namespace Galvilix.Utility
             try
             {
                 string url = string.Format("{0}?product={1}&version={2}", ConfigurationManager.AppSettings["MetricsURL"],
-                    Uri.EscapeDataString(ConfigurationManager.AppSettings["ProductName"]),
+                    Uri.EscapeDataString(Branding.Instance.GetName(Branding.NameType.PRODUCT_NAME)),
                     Assembly.GetExecutingAssembly().GetName().Version);
                 using (WebClient client = new WebClient())
                 {
