@@ -88,10 +88,9 @@ namespace Galvilix.BMU.Tools
                         {
                             Directory.CreateDirectory(AppDataDirForPlan);
                         }
-                        // File.Copy without overwrite throws if the plan already exists at the
-                        // target, which ends the loop and leaves this and every later plan in
-                        // place.
-                        File.Copy(p, planName);
+                        // A plan already at the target is overwritten, as copyDirectory does, so
+                        // every plan moves.
+                        File.Copy(p, planName, true);
 
                         // The source is removed only after its copy succeeded, so a plan is never
                         // lost halfway.
@@ -122,10 +121,11 @@ namespace Galvilix.BMU.Tools
                         programData2 += "\\Galvilix";
                         if (Directory.Exists(programData2))
                         {
+                            // Non-recursive deletes: the rules' folder, then Galvilix, go only when
+                            // empty; anything else stored there stays, and the throw is logged.
+                            new DirectoryInfo(programData2 + "\\Gartelix").Delete();
                             DirectoryInfo di = new DirectoryInfo(programData2);
-                            // Deletes the whole Galvilix folder under common application data,
-                            // including anything else stored in it.
-                            di.Delete(true);
+                            di.Delete();
                         }
                     }
                 }

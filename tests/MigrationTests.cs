@@ -51,6 +51,22 @@ namespace Galvilix.BMU.Tools.Tests
         }
 
         [Fact]
+        public void AutoBackup_OverwritesAPlanAlreadyThere_AndKeepsOtherDataUnderGalvilix()
+        {
+            Set("AppName", "AutoBackup");
+            Write(ProgramFiles + @"\Gartelix\AutoBackup\instances\Home.Backup.xml");
+            Write(ProgramFiles + @"\Gartelix\AutoBackup\instances\Work.Backup.xml");
+            Write(Target + @"\instances\Home\Home.Backup.xml");
+            Write(CommonData + @"\Galvilix\Gartelix\BackupRules.xml");
+            Write(CommonData + @"\Galvilix\Other\keep.xml");
+            Utility.Migration();
+            Assert.Equal(ProgramFiles + @"\Gartelix\AutoBackup\instances\Home.Backup.xml", File.ReadAllText(Target + @"\instances\Home\Home.Backup.xml"));
+            Assert.True(File.Exists(Target + @"\instances\Work\Work.Backup.xml"));
+            Assert.Empty(Directory.GetFiles(ProgramFiles + @"\Gartelix\AutoBackup\instances"));
+            Assert.True(File.Exists(CommonData + @"\Galvilix\Other\keep.xml"));
+        }
+
+        [Fact]
         public void Premium_MergesThePerUserDataAndTheOlderSources()
         {
             Set("AppName", "AutoBackupPremium");
