@@ -23,6 +23,7 @@ namespace Galvilix.BMU.Tools
 
                         //Create the forum. Dowload the file from it from within the form.
                         f.ShowDialog();
+                        f.Dispose();
 
                     }
                     catch (Exception ex)
@@ -35,6 +36,7 @@ namespace Galvilix.BMU.Tools
                     InstallUpdateForm f = new InstallUpdateForm(updatemgr, false, updatemgr.UpdateVersion.URL);
 
                     f.ShowDialog();
+                    f.Dispose();
 
                 }
             }

@@ -222,8 +222,8 @@ namespace Galvilix.BMU.Tools
                 HttpWebResponse biteResponse = (HttpWebResponse)biteRequest.GetResponse();
                 sDownloadStream = biteRequest.GetResponse().GetResponseStream();
 
-                //The TOTAL number of bytes we are to download.
-                pProgress.Maximum = Convert.ToInt32(biteResponse.ContentLength);
+                //The TOTAL number of bytes we are to download; -1 when the server does not say.
+                pProgress.Maximum = biteResponse.ContentLength < 0 ? int.MaxValue : Convert.ToInt32(biteResponse.ContentLength);
 
                 byte[] buffer = new byte[1024];
                 int buffersize = 0;
@@ -258,6 +258,11 @@ namespace Galvilix.BMU.Tools
             catch (Exception ex)
             {
                 DBG.ERROR("### InstallUpdateForme::DownloadUpdate() - " + ex.ToString ());
+
+                if (sDownloadStream != null)
+                {
+                    sDownloadStream.Close();
+                }
 
                 if (FileStreamer != null)
                 {
