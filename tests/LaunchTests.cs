@@ -10,7 +10,7 @@ using Xunit;
 
 namespace Galvilix.BMU.Tools.Tests
 {
-    /// <summary>The start (J1, J2, J5, J6, J8).</summary>
+    /// <summary>The start: the log and settings, the OS check, one instance, opening or starting the app, and the folders from the settings.</summary>
     public class LaunchTests : LauncherTest
     {
         [Fact]

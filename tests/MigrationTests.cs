@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Galvilix.BMU.Tools.Tests
 {
-    /// <summary>Moving the data of earlier versions (J3), on folders where they land under Mono.</summary>
+    /// <summary>Moving the data of earlier versions, on folders where they land under Mono.</summary>
     public class MigrationTests : LauncherTest
     {
         private static readonly string UserData = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);

@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Galvilix.BMU.Tools.Tests
 {
-    /// <summary>The update check and install (J4).</summary>
+    /// <summary>The update check and install.</summary>
     public class UpdateTests : LauncherTest
     {
         private static readonly string Manifest = Path.Combine(Dir, "update.xml");

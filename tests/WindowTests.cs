@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Galvilix.BMU.Tools.Tests
 {
-    /// <summary>The launcher window (J7).</summary>
+    /// <summary>The launcher window.</summary>
     public class WindowTests : LauncherTest
     {
         [Fact]
