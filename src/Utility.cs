@@ -38,8 +38,8 @@ namespace Galvilix.BMU.Tools
         try
         {
             string dir = "\\Gartelix\\AutoBackup";
-            string photoShowDir = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData);
-            photoShowDir += dir;
+            string commonAutoBackupDir = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData);
+            commonAutoBackupDir += dir;
 
             string newAppDataDir = ConfigurationInfo.GetAppDataSubDir();
 
@@ -50,13 +50,13 @@ namespace Galvilix.BMU.Tools
 
             try
             {
-                if (Directory.Exists(photoShowDir))
+                if (Directory.Exists(commonAutoBackupDir))
                 {
                     //copy all autobackup data to local app folder.
-                    copyDirectory(photoShowDir, newAppDataDir);
+                    copyDirectory(commonAutoBackupDir, newAppDataDir);
 
                     //delete AutoBackup dir
-                    DirectoryInfo di = new DirectoryInfo(photoShowDir);
+                    DirectoryInfo di = new DirectoryInfo(commonAutoBackupDir);
                     di.Delete(true);
                     DBG.INFO("update from Gartelix Autobackup 2.5.");
                 }
