@@ -87,7 +87,7 @@ namespace Galvilix.BMU.Tools
         /// <summary>
         /// What happens when the "Download Update" button gets clicked
         /// </summary>
-        private void button1_Click(object sender, EventArgs e)
+        private void mYesButton_Click(object sender, EventArgs e)
         {
             string appDataDir = string.Empty;
 
@@ -189,9 +189,9 @@ namespace Galvilix.BMU.Tools
         /// <summary>
         /// What happens when the user clicks the Remind me next time buttons.
         /// </summary>
-        private void button2_Click(object sender, EventArgs e)
+        private void mLaterButton_Click(object sender, EventArgs e)
         {
-             DBG.INFO("InstallUpdateForm::button2_Click() - The latest update couldn't be installed, because user click \"Remind me later\" button.");
+             DBG.INFO("InstallUpdateForm::mLaterButton_Click() - The latest update couldn't be installed, because user click \"Remind me later\" button.");
             Close();
         }
 
@@ -373,14 +373,14 @@ namespace Galvilix.BMU.Tools
             resources.ApplyResources(this.mYesButton, "mYesButton");
             this.mYesButton.Name = "mYesButton";
             this.mYesButton.UseVisualStyleBackColor = true;
-            this.mYesButton.Click += new System.EventHandler(this.button1_Click);
+            this.mYesButton.Click += new System.EventHandler(this.mYesButton_Click);
             // 
             // mLaterButton
             // 
             resources.ApplyResources(this.mLaterButton, "mLaterButton");
             this.mLaterButton.Name = "mLaterButton";
             this.mLaterButton.UseVisualStyleBackColor = true;
-            this.mLaterButton.Click += new System.EventHandler(this.button2_Click);
+            this.mLaterButton.Click += new System.EventHandler(this.mLaterButton_Click);
             // 
             // mUpdateDescLabel
             // 

@@ -84,7 +84,7 @@ namespace Galvilix.BMU.Tools.Tests
             using (InstallUpdateForm form = new InstallUpdateForm(manager))
             {
                 Assert.Contains("Gartelix Backup", Field<Label>(form, "mUpdateDescLabel").Text);
-                Call(form, "button1_Click", form, EventArgs.Empty);
+                Call(form, "mYesButton_Click", form, EventArgs.Empty);
             }
             Assert.True(File.Exists(Path.Combine(TempDir, "GartelixSetup.exe")));
             Assert.Equal("GartelixSetup.exe", WaitForLog("GartelixSetup.exe").Trim());
@@ -99,7 +99,7 @@ namespace Galvilix.BMU.Tools.Tests
             UpdateManager manager = new UpdateManager();
             Assert.True(manager.HasUpdates());
             using (InstallUpdateForm form = new InstallUpdateForm(manager, false, manager.UpdateVersion.URL))
-                Call(form, "button1_Click", form, EventArgs.Empty);
+                Call(form, "mYesButton_Click", form, EventArgs.Empty);
             Assert.Equal("StandIn.exe --url http://127.0.0.1:8123/update.html", WaitForLog("StandIn.exe").Trim());
         }
 
