@@ -294,7 +294,7 @@ namespace Galvilix.BMU.Tools
       if (iHwndNotifyIcon > 0) 
       { 
         DBG.INFO("Send OpenGartelixMessage to " + szGartelixApp);
-        int iResult = User32.SendMessage(iHwndNotifyIcon, sOpenGartelixMessage, 0, 0);
+        User32.SendMessage(iHwndNotifyIcon, sOpenGartelixMessage, 0, 0);
         // window found - return
       }
       else if (bIsAutoStart)
@@ -324,12 +324,10 @@ namespace Galvilix.BMU.Tools
 
     private static void LaunchApp(string argString, string szGartelixApp)
     {
-      string szArguments = argString;
-
       string szPathToExe = ConfigManager.Instance.PathToConfig(szGartelixApp);
       // Start the process
       ProcessStartInfo startInfo = new ProcessStartInfo(szPathToExe);
-      startInfo.Arguments        = szArguments;
+      startInfo.Arguments        = argString;
       startInfo.ErrorDialog      = true;
       startInfo.UseShellExecute  = true;
       startInfo.WorkingDirectory = ConfigManager.Instance.InstallDir;

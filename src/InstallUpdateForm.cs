@@ -232,7 +232,7 @@ namespace Galvilix.BMU.Tools
                 do
                 {
                     //read AND WRITE!
-                    buffersize = sDownloadStream.Read(buffer, 0, 1024);
+                    buffersize = sDownloadStream.Read(buffer, 0, buffer.Length);
                     FileStreamer.Write(buffer, 0, buffersize);
                     if ( pProgress.Value + buffersize <= pProgress.Maximum)
                     {
